@@ -60,8 +60,8 @@ namespace Settings95
             {
                 try
                 {
-                    Icon ic = new Icon(strIcon);
-                    return ic.ToBitmap();
+                    using (Icon ic = new Icon(strIcon))
+                        return ic.ToBitmap();
                 }
                 catch
                 {
@@ -71,24 +71,30 @@ namespace Settings95
 
             // Генерируем
             Bitmap ret = new Bitmap(16, 16);
-            Graphics gr = Graphics.FromImage(ret);
-            // Wider than the bitmap on both sides, so the fill and centred text cover the edge
-            // pixels.
-            RectangleF rect = new RectangleF(-0.5f, 0, 17.5f, 16);
+            using (Graphics gr = Graphics.FromImage(ret))
+            {
+                // Wider than the bitmap on both sides, so the fill and centred text cover the edge
+                // pixels.
+                RectangleF rect = new RectangleF(-0.5f, 0, 17.5f, 16);
 
-            // background
-            gr.FillRectangle(new SolidBrush(Utils.Uint2Color(dwBackColor)), rect);
+                // background
+                using (SolidBrush back = new SolidBrush(Utils.Uint2Color(dwBackColor)))
+                    gr.FillRectangle(back, rect);
 
-            // text
-            Font fnt = new Font("Arial", 7, FontStyle.Regular);
-            StringFormat fmt = new StringFormat();
-            fmt.Alignment = StringAlignment.Center;
-            fmt.LineAlignment = StringAlignment.Center;
-            string lang = Utils.GetLocaleInf(Utils.P2U(id), true);
-            // Uses the first two letters of the short name; names shorter than two characters
-            // throw here.
-            lang = lang.Substring(0,2);
-            gr.DrawString(lang, fnt, new SolidBrush(Utils.Uint2Color(dwTextColor)), rect, fmt);
+                // text
+                using (Font fnt = new Font("Arial", 7, FontStyle.Regular))
+                using (StringFormat fmt = new StringFormat())
+                using (SolidBrush fore = new SolidBrush(Utils.Uint2Color(dwTextColor)))
+                {
+                    fmt.Alignment = StringAlignment.Center;
+                    fmt.LineAlignment = StringAlignment.Center;
+                    string lang = Utils.GetLocaleInf(Utils.P2U(id), true);
+                    // Uses the first two letters of the short name; names shorter than two
+                    // characters throw here.
+                    lang = lang.Substring(0,2);
+                    gr.DrawString(lang, fnt, fore, rect, fmt);
+                }
+            }
             return ret;
         }
     }

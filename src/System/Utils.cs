@@ -64,13 +64,14 @@ namespace System
             System.Text.StringBuilder retVal,
             int size, string filePath);
         /// <summary>
-        /// The value is cut to 255 characters by the buffer size.
+        /// The value is cut to 255 characters by the buffer size; quotes doubled by
+        /// WritePrivateProfileString are undone.
         /// </summary>
         public static string GetPrivateProfileString(string section, string key, string def, string IniFile)
         {
             System.Text.StringBuilder str = new System.Text.StringBuilder(MaxIniKeyNameLen);
             GetPrivateProfileString(section, key, def, str, MaxIniKeyNameLen, IniFile);
-            return str.ToString();
+            return str.ToString().Replace("\"\"", "\"");
         }
 
         [DllImport("kernel32")]
@@ -223,12 +224,13 @@ namespace System
             }
             else
             {
-                RegistryKey subKeys;
-                subKeys = Registry.LocalMachine.OpenSubKey(RegKB + @"\" + HIWORD(kl).ToString("X8"), false);
-                if (subKeys != null)
+                using (RegistryKey subKeys = Registry.LocalMachine.OpenSubKey(RegKB + @"\" + HIWORD(kl).ToString("X8"), false))
                 {
-                    subkey = subKeys.GetValue("layout text", "") as String;
-                    s += " - " + subkey;
+                    if (subKeys != null)
+                    {
+                        subkey = subKeys.GetValue("layout text", "") as String;
+                        s += " - " + subkey;
+                    }
                 }
                 return s;
             }
@@ -239,19 +241,24 @@ namespace System
 
             String keybd;
 
-            foreach (string str in key.GetSubKeyNames())
+            using (key)
             {
-                keybd = RegKB + @"\" + str;
-                RegistryKey subKeys = Registry.LocalMachine.OpenSubKey(keybd, false);
-                if (subKeys != null)
+                foreach (string str in key.GetSubKeyNames())
                 {
-                    subkey = subKeys.GetValue("layout id", null) as String;
-                    if (subkey != null && layout == subkey)
+                    keybd = RegKB + @"\" + str;
+                    using (RegistryKey subKeys = Registry.LocalMachine.OpenSubKey(keybd, false))
                     {
-                        subkey = subKeys.GetValue("layout text", null) as String;
-                        if (subkey != null)
-                            s += " - " + subkey;
-                        return s;
+                        if (subKeys != null)
+                        {
+                            subkey = subKeys.GetValue("layout id", null) as String;
+                            if (subkey != null && layout == subkey)
+                            {
+                                subkey = subKeys.GetValue("layout text", null) as String;
+                                if (subkey != null)
+                                    s += " - " + subkey;
+                                return s;
+                            }
+                        }
                     }
                 }
             }
