@@ -63,7 +63,7 @@ namespace Settings95
             if (b)
                 Utils.SetReceiver(Handle);
             else
-                Utils.SetReceiver((IntPtr)0);
+                Utils.SetReceiver(IntPtr.Zero);
         }
 
         private delegate void VoidDelegate();

@@ -286,9 +286,7 @@ namespace System
         }
         public static uint P2U(UIntPtr val)
         {
-            ulong u = (ulong)val;
-            uint v = (uint)u;
-            return v;
+            return (uint)(ulong)val;
         }
         public static string Int2Hex(UIntPtr val)
         {
