@@ -136,6 +136,7 @@ namespace System
         public static extern int SendMessage(IntPtr hWnd, int msg, uint wParam, string lp);
         [DllImport("user32", CharSet = CharSet.Auto)]
         public static extern int PostMessage(IntPtr hWnd, int msg, uint wParam, int lp);
+#endregion
 
         /// <summary>
         /// Each 10-bit group holds a key code in its low 9 bits, which is moved to bits 16 and up
@@ -320,5 +321,4 @@ namespace System
             return folderName;
         }
     }
-#endregion
 }
