@@ -14,16 +14,16 @@ namespace Settings95
         [STAThread]
         static void Main()
         {
-            bool retvalue;
+            bool createdNew;
             // Both handlers show the error dialog and exit only when it returns OK or cannot be
             // shown.
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(OnThreadException);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
             // The named mutex keeps a single instance; a second start hands control to the running
             // window and quits.
-            using (Mutex mutex = new Mutex(true, "5D8D5156-B67F-42f3-A9DF-A8479EBC5E95", out retvalue))
+            using (Mutex mutex = new Mutex(true, "5D8D5156-B67F-42f3-A9DF-A8479EBC5E95", out createdNew))
             {
-                if (!retvalue)
+                if (!createdNew)
                 {
                     MainForm.IPCWindow.CallPrevInstance();
                     return;
