@@ -215,7 +215,7 @@ namespace System
             if (LOWORD(kl) == HIWORD(kl))
                 return s;
 
-            string layout, subkey;
+            string layout, value;
             // High words of the form 0xFxxx name a layout by its "layout id" value, which needs a
             // scan over all layout keys; other values are the registry key name itself.
             if ((HIWORD(kl) & 0xF000) == 0xF000)
@@ -225,12 +225,12 @@ namespace System
             }
             else
             {
-                using (RegistryKey subKeys = Registry.LocalMachine.OpenSubKey(RegKB + @"\" + HIWORD(kl).ToString("X8"), false))
+                using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(RegKB + @"\" + HIWORD(kl).ToString("X8"), false))
                 {
-                    if (subKeys != null)
+                    if (subKey != null)
                     {
-                        subkey = subKeys.GetValue("layout text", "") as String;
-                        s += " - " + subkey;
+                        value = subKey.GetValue("layout text", "") as String;
+                        s += " - " + value;
                     }
                 }
                 return s;
@@ -247,16 +247,16 @@ namespace System
                 foreach (string str in key.GetSubKeyNames())
                 {
                     keybd = RegKB + @"\" + str;
-                    using (RegistryKey subKeys = Registry.LocalMachine.OpenSubKey(keybd, false))
+                    using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(keybd, false))
                     {
-                        if (subKeys != null)
+                        if (subKey != null)
                         {
-                            subkey = subKeys.GetValue("layout id", null) as String;
-                            if (subkey != null && layout == subkey)
+                            value = subKey.GetValue("layout id", null) as String;
+                            if (value != null && layout == value)
                             {
-                                subkey = subKeys.GetValue("layout text", null) as String;
-                                if (subkey != null)
-                                    s += " - " + subkey;
+                                value = subKey.GetValue("layout text", null) as String;
+                                if (value != null)
+                                    s += " - " + value;
                                 return s;
                             }
                         }
